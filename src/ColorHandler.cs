@@ -13,7 +13,7 @@ public class ColorHandler : MonoBehaviour
     void Start()
     {
         // One pick for all cubes. The int overload of Random.Range excludes the upper bound.
-        int _RandomColor = Random.Range(0, 4);
+        int _RandomColor = Random.Range(0, _CubeMaterialColor.Length);
         _Cubes[0].GetComponent<Renderer>().material = _CubeMaterialColor[_RandomColor];
         _Cubes[1].GetComponent<Renderer>().material = _CubeMaterialColor[_RandomColor];
         _Cubes[2].GetComponent<Renderer>().material = _CubeMaterialColor[_RandomColor];

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 public class OpenLinkButton : MonoBehaviour
 {
@@ -6,6 +7,7 @@ public class OpenLinkButton : MonoBehaviour
 
     void Awake()
     {
+        GetComponent<Button>().onClick.AddListener(() => {OnClick();});
     }
 
     void OnClick()

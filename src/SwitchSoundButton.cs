@@ -18,11 +18,11 @@ public class SwitchSoundButton : MonoBehaviour
     
     private void OnEnable()
     {
-        // Unlike music, an unsaved value counts as off, and any nonzero volume shows the on
+        // An unsaved value counts as on, as with music, and any nonzero volume shows the on
         // picture.
         img = GetComponent<Image>();
         //проверка состояния
-        if(PlayerPrefs.GetFloat(soundVolumeProperty, 0) == 0)
+        if(PlayerPrefs.GetFloat(soundVolumeProperty, 1) == 0)
         {
             img.sprite = offSprite;
         }
@@ -35,7 +35,7 @@ public class SwitchSoundButton : MonoBehaviour
     private void OnClick()
     {
         //если кнопка выключена включаем
-        if(PlayerPrefs.GetFloat(soundVolumeProperty, 0) == 0)
+        if(PlayerPrefs.GetFloat(soundVolumeProperty, 1) == 0)
         {
             // The choice follows the saved value, not the current picture.
             img.sprite = onSprite;
