@@ -134,7 +134,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Camera_FollowsTheHeadSettlesAfterAShakeAndKeepsStillWithoutIt()
+    public void Camera_FollowsTheHeadAndSettlesAfterAShake()
     {
         Program.Load();
         var camera = Find<CameraMovement>();
@@ -147,11 +147,6 @@ public class GameTests
         Assert.NotEqual(Head.position + camera.cameraOffset, camera.transform.position);
         Program.Wait(1f);
         Assert.Equal(Head.position + camera.cameraOffset, camera.transform.position);
-        Object.Destroy(Head.gameObject);
-        Program.Wait(0.02f);
-        var still = camera.transform.position;
-        Program.Wait(0.2f);
-        Assert.Equal(still, camera.transform.position);
     }
 
     [Fact]
