@@ -78,10 +78,10 @@ public static class Program
         // A block row ahead of the snake: the character meets the cube at x = 0.
         var colors = Make("Blocks").AddComponent<ColorHandler>();
         colors._CubeMaterialColor = new[] { "red", "green", "blue", "yellow", "purple" }.Select(n => new Material { name = n }).ToArray();
-        cubes = new GameObject[4];
+        cubes = colors._Cubes;
         for (int i = 0; i < 4; i++)
         {
-            cubes[i] = colors._Cubes[i] = Make("Cube " + i, null, "Box");
+            cubes[i] = Make("Cube " + i, null, "Box");
             cubes[i].transform.position = new Vector3(1.5f * (i - 2), 5f, 0f);
             cubes[i].AddComponent<MeshRenderer>();
             cubes[i].AddComponent<CircleCollider2D>();
