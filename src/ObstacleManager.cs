@@ -77,9 +77,9 @@ public class ObstacleManager : MonoBehaviour
 
             // Generic to appearance
             int _id;
-            // Each column spawns with a 1 in (100 - F) chance, e.g. F = 90 gives 1 in 10. At 100
+            // Each column spawns with a 1 in (100 - F) chance, e.g. F = 90 gives 1 in 10. At 99
             // or more, every column spawns.
-            if (_ObstacleAppearanceF < 100)
+            if (_ObstacleAppearanceF < 99)
             {
                 _id = Random.Range(0, 100 - _ObstacleAppearanceF);
             }

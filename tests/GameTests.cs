@@ -187,6 +187,10 @@ public class GameTests
         obstacles._ObstacleAppearanceF = 98;
         for (int i = 0; i < 200; i++) obstacles.SpawnObstacle();
         Assert.InRange(Row.childCount - 5, 400, 600);
+        int spawned = Row.childCount;
+        obstacles._ObstacleAppearanceF = 99;
+        obstacles.SpawnObstacle();
+        Assert.Equal(spawned + 5, Row.childCount);
     }
 
     [Fact]
