@@ -91,7 +91,7 @@ public class ObstacleManager : MonoBehaviour
             // Instatiate Obstacle Prefab
             if (_id == 1)
             {
-                GameObject _InsObstacle = Instantiate(_ObstaclePrefab, _Pos, Quaternion.identity, transform);
+                Instantiate(_ObstaclePrefab, _Pos, Quaternion.identity, transform);
             }
         }
     }
