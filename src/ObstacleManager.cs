@@ -63,17 +63,17 @@ public class ObstacleManager : MonoBehaviour
         for (int i = -2; i < 3; i++)
         {
             float _Xpos = ((2 * i) * _Unit);
-            float _Idelta = 0f;
+            float _Ypos = 0f;
 
             if (SM.transform.childCount > 0)
             {
                 // The head's y is truncated, then 3 units + 7 are added, e.g. 12.7 becomes 12 +
                 // 1.6875 + 7 = 20.6875. With no children the row sits at y = 0.
-                _Idelta = (int)SM.transform.GetChild(0).position.y + (_Unit * 3f) + 7f; //Dont let this below 7f or above 10f next
+                _Ypos = (int)SM.transform.GetChild(0).position.y + (_Unit * 3f) + 7f; //Dont let this below 7f or above 10f next
             }
 
             // To mantain the Obstacles Separate   
-            Vector3 _Pos = new Vector3(_Xpos, _Idelta, 0f);
+            Vector3 _Pos = new Vector3(_Xpos, _Ypos, 0f);
 
             // Generic to appearance
             int _id;
