@@ -43,9 +43,9 @@ public class ObstacleAnim : MonoBehaviour
     {
         // Turn the collider off first so nothing can hit it again during the 1-second delay.
         GetComponent<CircleCollider2D>().enabled = false;
-        foreach (Transform children in transform)
+        foreach (Transform child in transform)
          {
-             children.gameObject.SetActive(false);
+             child.gameObject.SetActive(false);
          }
         particleSystem.SetActive(true);
         // Invoke finds the method by its name string, so renaming DestroyObject breaks this call.
